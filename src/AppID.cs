@@ -1,0 +1,7 @@
+namespace ConsoleApp1
+{
+    enum AppID
+    {
+        MyAppId = 251
+    }
+}
