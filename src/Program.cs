@@ -101,7 +101,7 @@ namespace ConsoleApp1
                 ManagementObjectSearcher s = new ManagementObjectSearcher("root\\CIMV2", "SELECT * FROM Win32_ComputerSystem");
                 foreach (ManagementObject o in s.Get())
                 {
-                    network = o["WorkGroup"].ToString();
+                    network = (o["WorkGroup"] ?? network).ToString();
                     if (network != "UNKNOWN")
                     {
 
@@ -117,7 +117,7 @@ namespace ConsoleApp1
         {
             IPAddress[] adrList = Dns.GetHostAddresses(Dns.GetHostName());
             IPAddress ipAdrr = adrList.FirstOrDefault(x => x.AddressFamily == ipVersion);
-            return ipAdrr.ToString();
+            return ipAdrr?.ToString();
         }
 
         /// <summary>
