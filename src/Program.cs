@@ -79,6 +79,8 @@ namespace ConsoleApp1
 
                 if (ex != null)
                 {
+                    Console.Error.WriteLine(ex.Message);
+                    Environment.ExitCode = 1;
                 }
             }
         }
